@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Ink;
 using System.Windows.Media.Animation;
 
 namespace Asteriod_Lander
@@ -8,9 +7,21 @@ namespace Asteriod_Lander
     public static class Game
     {
         /// <summary>
+        /// Game phases, from the intro to the game over screen.
+        /// </summary>
+        public enum States
+        {
+            Intro,
+            Title,
+            Playing,
+            Paused,
+            GameOver,
+        }
+
+        /// <summary>
         /// Values are used only as the codes listed here; 4 is set by GameOver.
         /// </summary>
-        public static int gameState = 0; // 0: Start Screen, 1: MainMenu, 2: Mainmenu is gone, 3: Mainmenu with settings, 4: Mainmenu with game over
+        public static States gameState = States.Intro; // 0: Start Screen, 1: MainMenu, 2: Mainmenu is gone, 3: Mainmenu with settings, 4: Mainmenu with game over
 
         public static int currentStage = 0;
 
@@ -35,7 +46,7 @@ namespace Asteriod_Lander
          **/ 
         public static void GameOver()
         {
-            gameState = 4; // = GameOver
+            gameState = States.GameOver; // = GameOver
         }
 
         /** 
@@ -45,7 +56,7 @@ namespace Asteriod_Lander
         {
             // Restarting skips the menus and goes straight to play at stage 0; playerScore is left
             // unchanged.
-            gameState = 2; 
+            gameState = States.Playing; 
             currentStage = 0;
             CountDown = defaultCountDown;
             bCountDownDone = false;
