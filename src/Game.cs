@@ -71,9 +71,7 @@ namespace Asteriod_Lander
             bBonusCalculationsDone = false;
             currentStage++;
             CountDown = defaultCountDown;
-            // Sets bCountDownDone to true and bBonusCalculationsDone to false, the opposite of
-            // RestartGame's countdown flag.
-            bCountDownDone = true;
+            bCountDownDone = false;
         }
     }
 }

@@ -43,9 +43,9 @@ namespace Asteriod_Lander
 
         public void UnhookEvents(UserControl target)
         {
-            // LostFocus is not removed here, so it still clears keys after unhooking.
             target.KeyDown -= OnKeyDown;
             target.KeyUp -= OnKeyUp;
+            target.LostFocus -= LostFocus;
         }
 
         private void OnKeyUp(object sender, System.Windows.Input.KeyEventArgs e)

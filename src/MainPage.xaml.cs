@@ -490,10 +490,13 @@ namespace Asteriod_Lander
             {
                 currentScrap.Visibility = Visibility.Visible;
 
-                // Normalising a zero velocity would divide by zero; the scraps are thrown against
-                // the direction of travel, with a force between 1,250,000 and 2,250,000 plus
-                // jitter.
-                originalVelocity.Normalize();
+                // A zero velocity is left unnormalised, as it would divide by zero; the scraps are
+                // thrown against the direction of travel, with a force between 1,250,000 and
+                // 2,250,000 plus jitter.
+                if (originalVelocity.Length() > 0)
+                {
+                    originalVelocity.Normalize();
+                }
                 Vector2 newScrapPosition = new Vector2(originalPos.X + randomNumber.Next(100), originalPos.Y + randomNumber.Next(100));
                 currentScrap.polygonBody.Position = newScrapPosition;
                 int multiplyer = (randomNumber.Next(5, 10)) * 250000;
@@ -659,7 +662,7 @@ namespace Asteriod_Lander
             // Scale is parsed with en-US so a decimal point reads the same on every user's locale;
             // integer fields use the current culture.
             CultureInfo culture = new CultureInfo("en-US");
-            XmlReader reader = XmlReader.Create("Levels.xml");
+            using XmlReader reader = XmlReader.Create("Levels.xml");
             string currentElement = "";
             Stage tmpStage = null;
             AsteriodStageData tmpAsteriods = null;

@@ -89,6 +89,9 @@ namespace Asteriod_Lander.Tests
             play.Run(SoftLanding[0]);
             string bonus = play.Until("Mission completed!");
             Assert.Contains("Bonus 198", play.Until("Bonus"));
+            string bonusWithUp = play.Run("down Up", "frames 30", "up Up");
+            Assert.Contains("Fuel: 100%", bonusWithUp);
+            Assert.DoesNotContain("RocketFlame", bonusWithUp);
             Assert.Contains("text TextMissionCompletedScore: Score 198", play.Until("Score 198"));
             play.StartMission(2);
             play.Run(SoftLanding[1]);

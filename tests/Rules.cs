@@ -41,7 +41,7 @@ namespace Asteriod_Lander.Tests
             Assert.Equal(Game.States.Playing, Game.gameState);
             Game.CountDown = 0;
             Game.NextStage();
-            Assert.Equal((1, 5, 5, true, false), (Game.currentStage, Game.CountDown, Game.bonusCountDown, Game.bCountDownDone, Game.bBonusCalculationsDone));
+            Assert.Equal((1, 5, 5, false, false), (Game.currentStage, Game.CountDown, Game.bonusCountDown, Game.bCountDownDone, Game.bBonusCalculationsDone));
             Game.GameOver();
             Assert.Equal(Game.States.GameOver, Game.gameState);
             Game.RestartGame();
