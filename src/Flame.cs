@@ -72,17 +72,17 @@ namespace Asteriod_Lander
                 // rather than its own centre.
                 rotateTransform.CenterY = -(image.ActualHeight/2);
 
-                ScaleTransform scaleTranform = new ScaleTransform();
-                scaleTranform.ScaleX = 1*1;
+                ScaleTransform scaleTransform = new ScaleTransform();
+                scaleTransform.ScaleX = 1*1;
                 // Only the height follows RocketMultiplier: 2 doubles the flame length, 0 flattens
                 // it to nothing.
-                scaleTranform.ScaleY = 1 * RocketMultiplier;
+                scaleTransform.ScaleY = 1 * RocketMultiplier;
 
 
                 // Order matters: scale first, then rotate, then move into place; a different order
                 // would stretch or turn the flame around the wrong point.
                 TransformGroup transformGroup = new TransformGroup();
-                transformGroup.Children.Add(scaleTranform);
+                transformGroup.Children.Add(scaleTransform);
                 transformGroup.Children.Add(rotateTransform);
                 transformGroup.Children.Add(posTransform);
 

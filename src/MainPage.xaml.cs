@@ -22,7 +22,7 @@ namespace Asteriod_Lander
 {
     public partial class MainPage : UserControl
     {
-        KeyHandler keyHander = new KeyHandler();
+        KeyHandler keyHandler = new KeyHandler();
         Storyboard gameLoop = new Storyboard();
 
         PhysicsSimulator physicsSimulator;
@@ -55,7 +55,7 @@ namespace Asteriod_Lander
         public MainPage()
         {
             InitializeComponent();
-            keyHander.HookEvents(this);
+            keyHandler.HookEvents(this);
 
             // A zero duration makes Completed fire on the next frame, turning the storyboard into
             // a frame-rate loop driven by MainGameLoop.
@@ -182,7 +182,7 @@ namespace Asteriod_Lander
                 // move while the stage is being set up.
                 if (Game.gameState == Game.States.Playing && Game.bCountDownDone)
                 {
-                    if (keyHander.IsKeyPressed(Key.Up) && fuelLevel>0.0f)
+                    if (keyHandler.IsKeyPressed(Key.Up) && fuelLevel>0.0f)
                     {
                         // Thrust points along the lander's nose: rotation 0 gives (0, -1),
                         // straight up on screen because screen Y grows downward.
@@ -212,7 +212,7 @@ namespace Asteriod_Lander
                         }
                     }
 
-                    if (keyHander.IsKeyPressed(Key.Up) == false)
+                    if (keyHandler.IsKeyPressed(Key.Up) == false)
                     {
                         rocketMultiplier = 1;
                         flame.image.Visibility = Visibility.Collapsed; //hide flame image
@@ -235,12 +235,12 @@ namespace Asteriod_Lander
                     }
 
 
-                    if (keyHander.IsKeyPressed(Key.Left))
+                    if (keyHandler.IsKeyPressed(Key.Left))
                     {
                         lander.polygonBody.ApplyTorque(-600000);
                     }
 
-                    if (keyHander.IsKeyPressed(Key.Right))
+                    if (keyHandler.IsKeyPressed(Key.Right))
                     {
                         lander.polygonBody.ApplyTorque(600000);
                     }
@@ -499,8 +499,8 @@ namespace Asteriod_Lander
                 }
                 Vector2 newScrapPosition = new Vector2(originalPos.X + randomNumber.Next(100), originalPos.Y + randomNumber.Next(100));
                 currentScrap.polygonBody.Position = newScrapPosition;
-                int multiplyer = (randomNumber.Next(5, 10)) * 250000;
-                currentScrap.polygonBody.ApplyForce(new Vector2(multiplyer * -originalVelocity.X + randomNumber.Next(1000), multiplyer * -originalVelocity.Y + randomNumber.Next(1000)));
+                int multiplier = (randomNumber.Next(5, 10)) * 250000;
+                currentScrap.polygonBody.ApplyForce(new Vector2(multiplier * -originalVelocity.X + randomNumber.Next(1000), multiplier * -originalVelocity.Y + randomNumber.Next(1000)));
             }
 
         }
@@ -537,14 +537,14 @@ namespace Asteriod_Lander
         void MoveScrapOffScreen()
         {
             int scrapPos = 0;
-            foreach (Scrap srap in scraps)
+            foreach (Scrap scrap in scraps)
             {
-                if (srap.polygonBody != null)
+                if (scrap.polygonBody != null)
                 {
-                    srap.polygonBody.ResetDynamics();
+                    scrap.polygonBody.ResetDynamics();
                     // Scraps are parked off screen at distinct X positions 100 apart so they do
                     // not overlap each other while unused.
-                    srap.polygonBody.Position = new Vector2((-5000) - (scrapPos * 100), 1000);
+                    scrap.polygonBody.Position = new Vector2((-5000) - (scrapPos * 100), 1000);
                     scrapPos++;
                 }
             }
