@@ -270,18 +270,18 @@ namespace Asteriod_Lander
                     {
                         ast.Update();
 
-                        Vector2 vect = tmpPos - ast.polygonBody.Position;
+                        Vector2 landerOffset = tmpPos - ast.polygonBody.Position;
                         // Repulsion grows linearly as the lander comes closer: at distance 1000
                         // the push is (1750 - 1000) * 8 = 6000 along the direction away from the
                         // asteroid, and nothing at 1750 or farther.
-                        if (vect.Length() < HalfMinDistanceToLander)
+                        if (landerOffset.Length() < HalfMinDistanceToLander)
                         {
-                            Vector2 temp2 = tmpPos - ast.polygonBody.Position;
+                            Vector2 landerDirection = tmpPos - ast.polygonBody.Position;
                             // The lander is never moved onto an asteroid centre in practice, so
                             // the vector is normalised without a zero-length check, unlike the
                             // scrap case below.
-                            temp2.Normalize();
-                            lander.polygonBody.ApplyForce(-temp2 * ((float)(HalfMinDistanceToLander - vect.Length())) * 8f);
+                            landerDirection.Normalize();
+                            lander.polygonBody.ApplyForce(-landerDirection * ((float)(HalfMinDistanceToLander - landerOffset.Length())) * 8f);
                         }
 
                         foreach (Scrap srp in scraps)
@@ -291,22 +291,22 @@ namespace Asteriod_Lander
                             if (srp.bLoaded)
                             {
                                 srp.Update();
-                                Vector2 vect3 = srp.polygonBody.Position - ast.polygonBody.Position;
+                                Vector2 scrapOffset = srp.polygonBody.Position - ast.polygonBody.Position;
                                 
-                                if (vect3.Length() < Scrapsize)
+                                if (scrapOffset.Length() < Scrapsize)
                                 {
-                                    Vector2 temp3 = srp.polygonBody.Position - ast.polygonBody.Position;
+                                    Vector2 scrapDirection = srp.polygonBody.Position - ast.polygonBody.Position;
                                     // Normalising a zero vector would divide by zero, so a scrap
                                     // exactly at an asteroid centre is pushed with an unnormalised
                                     // zero vector instead.
-                                    if (temp3.Length()>0)
+                                    if (scrapDirection.Length()>0)
                                     {
-                                        temp3.Normalize();
+                                        scrapDirection.Normalize();
                                     }
                                     // The scrap force uses the lander range 1750 while the test
                                     // uses 1500, so a scrap just inside 1500 still gets a push of
                                     // (1750 - 1500) * 7 = 1750.
-                                    srp.polygonBody.ApplyForce(-temp3 * ((float)(HalfMinDistanceToLander - vect3.Length())) * 7f);
+                                    srp.polygonBody.ApplyForce(-scrapDirection * ((float)(HalfMinDistanceToLander - scrapOffset.Length())) * 7f);
                                 }
                             }
                             
@@ -325,19 +325,19 @@ namespace Asteriod_Lander
                 lander.Update();
                 flame.Update(tmpPos, tmpRotation,rocketMultiplier);
 
-                Vector2 arrowPresentPosition = new Vector2(0, 1);
+                Vector2 referenceDirection = new Vector2(0, 1);
 
                 
                 //arrow to point at landing
                 if (distanceToLandingPad.Length()>200 && Game.bCountDownDone)
                 {
                     arrow.Visibility = Visibility.Visible;
-                    Vector2 vec3 = distanceToLandingPad;
-                    vec3.Normalize();
+                    Vector2 padToLander = distanceToLandingPad;
+                    padToLander.Normalize();
 
                     // Angle is measured relative to the arrow's resting direction (0, 1), i.e.
                     // pointing down.
-                    double angle = Math.Atan2(vec3.Y, vec3.X) - Math.Atan2(arrowPresentPosition.Y, arrowPresentPosition.X);
+                    double angle = Math.Atan2(padToLander.Y, padToLander.X) - Math.Atan2(referenceDirection.Y, referenceDirection.X);
                     arrow.Update(tmpPos, angle, distanceToLandingPad.Length(), zoom);
                 }
                 else
@@ -772,7 +772,7 @@ namespace Asteriod_Lander
         /// Runs once per second: it shows the bonus screen until its countdown ends, then counts
         /// down the stage start and calls LevelStart at zero.
         /// </summary>
-        void second_Tick(Object o, EventArgs sender)
+        void second_Tick(object sender, EventArgs e)
         {
             if (Game.gameState == Game.States.Playing)
             {
