@@ -271,8 +271,8 @@ namespace Asteriod_Lander
                         ast.Update();
 
                         Vector2 landerOffset = tmpPos - ast.polygonBody.Position;
-                        // Repulsion grows linearly as the lander comes closer: at distance 1000
-                        // the push is (1750 - 1000) * 8 = 6000 along the direction away from the
+                        // The pull grows linearly as the lander comes closer: at distance 1000
+                        // it is (1750 - 1000) * 8 = 6000 along the direction towards the
                         // asteroid, and nothing at 1750 or farther.
                         if (landerOffset.Length() < HalfMinDistanceToLander)
                         {
@@ -304,7 +304,7 @@ namespace Asteriod_Lander
                                         scrapDirection.Normalize();
                                     }
                                     // The scrap force uses the lander range 1750 while the test
-                                    // uses 1500, so a scrap just inside 1500 still gets a push of
+                                    // uses 1500, so a scrap just inside 1500 still gets a pull of
                                     // (1750 - 1500) * 7 = 1750.
                                     srp.polygonBody.ApplyForce(-scrapDirection * ((float)(HalfMinDistanceToLander - scrapOffset.Length())) * 7f);
                                 }
