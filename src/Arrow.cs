@@ -31,8 +31,8 @@ namespace Asteriod_Lander
          **/
         public void Update(Vector2 Position, double Angle, float Distance, float Zoom)
         {
-            Canvas.SetLeft(this, Convert.ToDouble(Position.X - image.ActualWidth / 2));
-            Canvas.SetTop(this, Convert.ToDouble(Position.Y - image.ActualHeight / 2));
+            Canvas.SetLeft(this, Position.X - image.ActualWidth / 2);
+            Canvas.SetTop(this, Position.Y - image.ActualHeight / 2);
 
             ScaleTransform scaleTransform = new ScaleTransform();
             scaleTransform.ScaleX = 1 / Zoom;

@@ -29,8 +29,8 @@ namespace Asteriod_Lander
                 tempImage.Source = new BitmapImage(new Uri("Images/Explosion/screen" + i +".png", UriKind.Relative));
                 explosions.Add(tempImage);
             }
-            Canvas.SetLeft(this, Convert.ToDouble(x));
-            Canvas.SetTop(this, Convert.ToDouble(y));
+            Canvas.SetLeft(this, x);
+            Canvas.SetTop(this, y);
 
            this.imageExplosion.Visibility = Visibility.Collapsed;
         }
@@ -41,8 +41,8 @@ namespace Asteriod_Lander
         public void AddExplosion(int x, int y)
         {
             Enabled = true;
-            Canvas.SetLeft(this, Convert.ToDouble(x));
-            Canvas.SetTop(this, Convert.ToDouble(y));
+            Canvas.SetLeft(this, x);
+            Canvas.SetTop(this, y);
             this.imageExplosion.Visibility = Visibility.Visible;
         }
         public void Update()

@@ -73,10 +73,10 @@ namespace Asteriod_Lander
                 rotateTransform.CenterY = -(image.ActualHeight/2);
 
                 ScaleTransform scaleTransform = new ScaleTransform();
-                scaleTransform.ScaleX = 1*1;
+                scaleTransform.ScaleX = 1;
                 // Only the height follows RocketMultiplier: 2 doubles the flame length, 0 flattens
                 // it to nothing.
-                scaleTransform.ScaleY = 1 * RocketMultiplier;
+                scaleTransform.ScaleY = RocketMultiplier;
 
 
                 // Order matters: scale first, then rotate, then move into place; a different order

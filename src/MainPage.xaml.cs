@@ -281,7 +281,7 @@ namespace Asteriod_Lander
                             // the vector is normalised without a zero-length check, unlike the
                             // scrap case below.
                             landerDirection.Normalize();
-                            lander.polygonBody.ApplyForce(-landerDirection * ((float)(HalfMinDistanceToLander - landerOffset.Length())) * 8f);
+                            lander.polygonBody.ApplyForce(-landerDirection * (HalfMinDistanceToLander - landerOffset.Length()) * 8f);
                         }
 
                         foreach (Scrap srp in scraps)
@@ -306,7 +306,7 @@ namespace Asteriod_Lander
                                     // The scrap force uses the lander range 1750 while the test
                                     // uses 1500, so a scrap just inside 1500 still gets a pull of
                                     // (1750 - 1500) * 7 = 1750.
-                                    srp.polygonBody.ApplyForce(-scrapDirection * ((float)(HalfMinDistanceToLander - scrapOffset.Length())) * 7f);
+                                    srp.polygonBody.ApplyForce(-scrapDirection * (HalfMinDistanceToLander - scrapOffset.Length()) * 7f);
                                 }
                             }
                             
@@ -414,7 +414,7 @@ namespace Asteriod_Lander
 
         void MissionCompleted()
         {
-            Tracker.TrackFeature("LEVEL_" + Convert.ToString(Convert.ToInt32(Game.currentStage)+1).ToString() + "_COMPLETED", hostName);
+            Tracker.TrackFeature("LEVEL_" + Convert.ToString(Game.currentStage + 1) + "_COMPLETED", hostName);
             Game.bLevelCompleted = true;
             gameOverText.Text = "Mission completed!";
 
@@ -499,7 +499,7 @@ namespace Asteriod_Lander
                 }
                 Vector2 newScrapPosition = new Vector2(originalPos.X + randomNumber.Next(100), originalPos.Y + randomNumber.Next(100));
                 currentScrap.polygonBody.Position = newScrapPosition;
-                int multiplier = (randomNumber.Next(5, 10)) * 250000;
+                int multiplier = randomNumber.Next(5, 10) * 250000;
                 currentScrap.polygonBody.ApplyForce(new Vector2(multiplier * -originalVelocity.X + randomNumber.Next(1000), multiplier * -originalVelocity.Y + randomNumber.Next(1000)));
             }
 
@@ -566,7 +566,7 @@ namespace Asteriod_Lander
                 // Rotations are compared as an absolute difference in radians, so near-level
                 // landings show up either near 0 or near 2π (about 6.28); 5.88 accepts the same
                 // 0.4 radian tolerance on the wrapped side.
-                double tmpRotation = (Math.Abs(lander.polygonBody.Rotation - pad.polygonBody.Rotation));
+                double tmpRotation = Math.Abs(lander.polygonBody.Rotation - pad.polygonBody.Rotation);
                 if (tmpRotation <= 0.4f || tmpRotation >= 5.88f)//error in landing
                 {
                     // Horizontal speed must stay under 500 and vertical under 3000; either limit
@@ -696,7 +696,7 @@ namespace Asteriod_Lander
                                 else
                                     if (currentElement == "ImageName")
                                     {
-                                        tmpAsteriods.ImageName = Convert.ToString(reader.Value);
+                                        tmpAsteriods.ImageName = reader.Value;
                                     }
                                     else
                                         if (currentElement == "PadPositionX")
@@ -711,7 +711,7 @@ namespace Asteriod_Lander
                                             else
                                                 if (currentElement == "Name")
                                                 {
-                                                    tmpStage.Name = Convert.ToString(reader.Value);
+                                                    tmpStage.Name = reader.Value;
                                                 }
 
                         break;

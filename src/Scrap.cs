@@ -43,7 +43,7 @@ namespace Asteriod_Lander
             image.ImageOpened += new EventHandler<RoutedEventArgs>(image_ImageOpened);
 
             // Keeps the control far off screen until the physics body places it.
-            Canvas.SetLeft(this, Convert.ToDouble(-8000));
+            Canvas.SetLeft(this, -8000);
         }
         public void ImageToPolygonBody()
         {
@@ -88,8 +88,8 @@ namespace Asteriod_Lander
             if (bLoaded)
             {
                 // Centres the picture on the body position, using the unscaled size.
-                Canvas.SetLeft(this, Convert.ToDouble(polygonBody.Position.X - image.ActualWidth / 2));
-                Canvas.SetTop(this, Convert.ToDouble(polygonBody.Position.Y - image.ActualHeight / 2));
+                Canvas.SetLeft(this, polygonBody.Position.X - image.ActualWidth / 2);
+                Canvas.SetTop(this, polygonBody.Position.Y - image.ActualHeight / 2);
                 RotateTransform r = new RotateTransform();
                 // The physics rotation is in radians and RotateTransform takes degrees.
                 r.Angle = polygonBody.Rotation * (180 / Math.PI);
