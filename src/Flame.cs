@@ -64,9 +64,9 @@ namespace Asteriod_Lander
 
 
                 RotateTransform rotateTransform = new RotateTransform();
-                // Rotation arrives in radians and RotateTransform wants degrees; 57.2957... is
-                // 180/pi, so 1.5708 rad becomes 90 degrees.
-                rotateTransform.Angle = Rotation * 57.29577951308232;
+                // Rotation arrives in radians and RotateTransform wants degrees, so 1.5708 rad
+                // becomes 90 degrees.
+                rotateTransform.Angle = Rotation * (180 / Math.PI);
                 rotateTransform.CenterX = image.ActualWidth / 2;
                 // Pivots about a point above the image, so the flame swings around the rocket body
                 // rather than its own centre.

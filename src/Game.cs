@@ -46,7 +46,7 @@ namespace Asteriod_Lander
          **/ 
         public static void GameOver()
         {
-            gameState = States.GameOver; // = GameOver
+            gameState = States.GameOver;
         }
 
         /** 

@@ -366,7 +366,7 @@ namespace Asteriod_Lander
 
 
             }
-            else if (Game.gameState == 0)
+            else if (Game.gameState == Game.States.Intro)
             {
                 if (frameCounterIntro < 0)
                 {
@@ -481,10 +481,9 @@ namespace Asteriod_Lander
             lander.polygonBody.ResetDynamics();
             lander.polygonBody.Position = new Vector2(-10000, 0);
 
-            int seed = 0;
             // The random seed depends on the crash X position, so crashes at the same place
             // scatter scraps the same way.
-            Random randomNumber = new Random(seed + Convert.ToInt32(originalPos.X));
+            Random randomNumber = new Random(Convert.ToInt32(originalPos.X));
 
             foreach (Scrap currentScrap in scraps)
             {
@@ -637,16 +636,15 @@ namespace Asteriod_Lander
                 requestedZoom = 0.2f;
             }
 
-            float delta;
-            delta = Math.Abs(requestedZoom - zoom);
+            float delta = Math.Abs(requestedZoom - zoom);
 
             if (zoom < requestedZoom)
             {
-                zoom += (delta) * zoomSpeed;
+                zoom += delta * zoomSpeed;
             }
             if (zoom > requestedZoom)
             {
-                zoom -= (delta) * zoomSpeed;
+                zoom -= delta * zoomSpeed;
             }
 
         }
