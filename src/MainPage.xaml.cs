@@ -262,7 +262,7 @@ namespace Asteriod_Lander
 
                 foreach (Asteriod ast in asteriods)
                 {
-                    int HalfMinDistanceToLander = 1750;
+                    int landerPullRange = 1750;
 
 
 
@@ -274,26 +274,26 @@ namespace Asteriod_Lander
                         // The pull grows linearly as the lander comes closer: at distance 1000
                         // it is (1750 - 1000) * 8 = 6000 along the direction towards the
                         // asteroid, and nothing at 1750 or farther.
-                        if (landerOffset.Length() < HalfMinDistanceToLander)
+                        if (landerOffset.Length() < landerPullRange)
                         {
                             Vector2 landerDirection = tmpPos - ast.polygonBody.Position;
                             // The lander is never moved onto an asteroid centre in practice, so
                             // the vector is normalised without a zero-length check, unlike the
                             // scrap case below.
                             landerDirection.Normalize();
-                            lander.polygonBody.ApplyForce(-landerDirection * (HalfMinDistanceToLander - landerOffset.Length()) * 8f);
+                            lander.polygonBody.ApplyForce(-landerDirection * (landerPullRange - landerOffset.Length()) * 8f);
                         }
 
                         foreach (Scrap srp in scraps)
                         {
-                            int Scrapsize = 1500 ;
+                            int scrapPullRange = 1500 ;
 
                             if (srp.bLoaded)
                             {
                                 srp.Update();
                                 Vector2 scrapOffset = srp.polygonBody.Position - ast.polygonBody.Position;
                                 
-                                if (scrapOffset.Length() < Scrapsize)
+                                if (scrapOffset.Length() < scrapPullRange)
                                 {
                                     Vector2 scrapDirection = srp.polygonBody.Position - ast.polygonBody.Position;
                                     // Normalising a zero vector would divide by zero, so a scrap
@@ -306,7 +306,7 @@ namespace Asteriod_Lander
                                     // The scrap force uses the lander range 1750 while the test
                                     // uses 1500, so a scrap just inside 1500 still gets a pull of
                                     // (1750 - 1500) * 7 = 1750.
-                                    srp.polygonBody.ApplyForce(-scrapDirection * (HalfMinDistanceToLander - scrapOffset.Length()) * 7f);
+                                    srp.polygonBody.ApplyForce(-scrapDirection * (landerPullRange - scrapOffset.Length()) * 7f);
                                 }
                             }
                             
@@ -663,7 +663,7 @@ namespace Asteriod_Lander
             using XmlReader reader = XmlReader.Create("Levels.xml");
             string currentElement = "";
             Stage tmpStage = null;
-            AsteriodStageData tmpAsteriods = null;
+            AsteriodStageData tmpAsteriodData = null;
 
             while (reader.Read())
             {
@@ -672,29 +672,29 @@ namespace Asteriod_Lander
                     case XmlNodeType.Element:
                         currentElement = reader.Name;
                         if (currentElement == "Level") tmpStage = new Stage();
-                        if (currentElement == "Asteriod") tmpAsteriods = new AsteriodStageData();
+                        if (currentElement == "Asteriod") tmpAsteriodData = new AsteriodStageData();
                         break;
 
                     case XmlNodeType.Text:
                         if (currentElement == "PositionX")
                         {
-                            tmpAsteriods.asteriodPosition.X = Convert.ToInt32(reader.Value);
+                            tmpAsteriodData.asteriodPosition.X = Convert.ToInt32(reader.Value);
                         }
                         else
                             if (currentElement == "PositionY")
                             {
-                                tmpAsteriods.asteriodPosition.Y = Convert.ToInt32(reader.Value);
+                                tmpAsteriodData.asteriodPosition.Y = Convert.ToInt32(reader.Value);
                             }
                             else
                                 if (currentElement == "Scale")
                                 {
 
-                                    tmpAsteriods.Scale = Convert.ToSingle(reader.Value, culture);
+                                    tmpAsteriodData.Scale = Convert.ToSingle(reader.Value, culture);
                                 }
                                 else
                                     if (currentElement == "ImageName")
                                     {
-                                        tmpAsteriods.ImageName = reader.Value;
+                                        tmpAsteriodData.ImageName = reader.Value;
                                     }
                                     else
                                         if (currentElement == "PadPositionX")
@@ -723,7 +723,7 @@ namespace Asteriod_Lander
                         else
                             if (reader.Name == "Asteriod")
                             {
-                                tmpStage.listAsteriodStageData.Add(tmpAsteriods);
+                                tmpStage.listAsteriodStageData.Add(tmpAsteriodData);
                             }
                         break;
                 }
