@@ -276,7 +276,7 @@ namespace Asteriod_Lander
                         // asteroid, and nothing at 1750 or farther.
                         if (landerOffset.Length() < landerPullRange)
                         {
-                            Vector2 landerDirection = tmpPos - ast.polygonBody.Position;
+                            Vector2 landerDirection = landerOffset;
                             // The lander is never moved onto an asteroid centre in practice, so
                             // the vector is normalised without a zero-length check, unlike the
                             // scrap case below.
@@ -295,7 +295,7 @@ namespace Asteriod_Lander
                                 
                                 if (scrapOffset.Length() < scrapPullRange)
                                 {
-                                    Vector2 scrapDirection = srp.polygonBody.Position - ast.polygonBody.Position;
+                                    Vector2 scrapDirection = scrapOffset;
                                     // Normalising a zero vector would divide by zero, so a scrap
                                     // exactly at an asteroid centre is pushed with an unnormalised
                                     // zero vector instead.
